@@ -103,7 +103,7 @@ namespace GPOM
             // it runs.
             foreach (object[] log in logs)
             {
-                d += "INSERT INTO geocachelogs (pointid, cacheid, logid, time, type, finderid, findername, findertext) VALUES (" + cacheid + "," + Convert.ToInt32(cache[1].ToString()) + "," + Convert.ToInt64(log[0].ToString()) + ",\"" + log[3].ToString().Replace(" ", "T").Replace("\"", "\"\"") + "Z\",\"" + log[4].ToString().Replace("\"", "\"\"") + "\"," + Convert.ToInt64(log[5].ToString()) + ",\"" + log[6].ToString().Replace("\"", "\"\"") + "\",\"" + log[7].ToString().Replace("\"", "\"\"") + "\"); ";
+                d += "INSERT INTO geocachelogs (pointid, cacheid, logid, time, type, finderid, findername, findertext) VALUES (" + cacheid + "," + Convert.ToInt32(cache[1].ToString()) + "," + Convert.ToInt64(log[2].ToString()) + ",\"" + log[3].ToString().Replace(" ", "T").Replace("\"", "\"\"") + "Z\",\"" + log[4].ToString().Replace("\"", "\"\"") + "\"," + Convert.ToInt64(log[5].ToString()) + ",\"" + log[6].ToString().Replace("\"", "\"\"") + "\",\"" + log[7].ToString().Replace("\"", "\"\"") + "\"); ";
             }
 
             this.writeToDEviceDB(d);

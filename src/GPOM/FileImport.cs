@@ -150,7 +150,7 @@ namespace GPOM
 					{
 					// Waypoints are always inserted, with no duplicate check. Every value sits in
 					// a double-quoted literal, so embedded double quotes are doubled.
-					dbw.writeToLocalDB("INSERT INTO waypoints (name, desc, time, urlname, url, sym, type, ele, cmt, lat, lon) VALUES (\"" + wpt.Name.Replace("\"","\"\"") + "\", \"" + wpt.Desc.Replace("\"","\"\"") + "\",\"" + wpt.Time.Replace("T"," ").Replace("Z"," ").Replace("\"","\"\"") + "\",\"" + wpt.URLName.Replace("\"","\"\"") + "\",\"" + wpt.URL.Replace("\"","\"\"") + "\",\"" + wpt.Sym.Replace("\"","\"\"") + "\",\"" + wpt.Type.Replace("\"","\"\"") + "\",\"" + wpt.Ele.Replace("\"","\"\"") + "\",\"" + wpt.Cmt.Replace("\"","\"\"") + "\",\"" + wpt.Coordinates.lat.Replace("\"","\"\"") + "\",\"" + wpt.Coordinates.lon.Replace("\"","\"\"") + "\")");
+					dbw.writeToLocalDB("INSERT INTO waypoints (name, desc, time, urlname, url, sym, type, ele, cmt, lat, lon) VALUES (\"" + wpt.Name.Replace("\"","\"\"") + "\", \"" + wpt.Desc.Replace("\"","\"\"") + "\",\"" + wpt.Time.Replace("T"," ").Replace("Z","").Replace("\"","\"\"") + "\",\"" + wpt.URLName.Replace("\"","\"\"") + "\",\"" + wpt.URL.Replace("\"","\"\"") + "\",\"" + wpt.Sym.Replace("\"","\"\"") + "\",\"" + wpt.Type.Replace("\"","\"\"") + "\",\"" + wpt.Ele.Replace("\"","\"\"") + "\",\"" + wpt.Cmt.Replace("\"","\"\"") + "\",\"" + wpt.Coordinates.lat.Replace("\"","\"\"") + "\",\"" + wpt.Coordinates.lon.Replace("\"","\"\"") + "\")");
 					this.Invoke( new MethodInvoker( delegate { progressBar1.Value = progressBar1.Value+1; }));
 					}
 				}
