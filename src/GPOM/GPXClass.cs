@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
@@ -42,9 +41,14 @@ namespace GPOM
             return e.Elements().Where(c => c.Name.LocalName == name);
         }
 
+        private static XElement Child(XElement e, string name)
+        {
+            return Children(e, name).FirstOrDefault();
+        }
+
         private static string Text(XElement e, string name)
         {
-            XElement c = Children(e, name).FirstOrDefault();
+            XElement c = Child(e, name);
             return c == null ? "" : c.Value;
         }
 
@@ -79,7 +83,7 @@ namespace GPOM
                 Cmt = Text(e, "cmt");
                 Coordinates.lat = Attribute(e, "lat");
                 Coordinates.lon = Attribute(e, "lon");
-                Groundspeak_Cache = new cache(Children(e, "cache").FirstOrDefault());
+                Groundspeak_Cache = new cache(Child(e, "cache"));
             }
         }
 
@@ -96,7 +100,7 @@ namespace GPOM
                 ID = Attribute(e, "id");
                 Groundspeak_Name = Text(e, "name");
                 Groundspeak_PlacedBy = Text(e, "placed_by");
-                Groundspeak_OwnerID = Attribute(Children(e, "owner").FirstOrDefault(), "id");
+                Groundspeak_OwnerID = Attribute(Child(e, "owner"), "id");
                 Groundspeak_Owner = Text(e, "owner");
                 Groundspeak_Type = Text(e, "type");
                 Groundspeak_Container = Text(e, "container");
@@ -105,7 +109,7 @@ namespace GPOM
                 Groundspeak_ShortDescription = Text(e, "short_description");
                 Groundspeak_LongDescription = Text(e, "long_description");
                 Groundspeak_EncodedHint = Text(e, "encoded_hints");
-                foreach (XElement l in Children(Children(e, "logs").FirstOrDefault(), "log"))
+                foreach (XElement l in Children(Child(e, "logs"), "log"))
                 {
                     Groundspeak_Logs.Add(new cachelog(l));
                 }
@@ -121,7 +125,7 @@ namespace GPOM
                 ID = Attribute(e, "id");
                 Groundspeak_Date = Text(e, "date");
                 Groundspeak_Type = Text(e, "type");
-                Groundspeak_FinderID = Attribute(Children(e, "finder").FirstOrDefault(), "id");
+                Groundspeak_FinderID = Attribute(Child(e, "finder"), "id");
                 Groundspeak_Finder = Text(e, "finder");
                 Groundspeak_Text = Text(e, "text");
             }
