@@ -64,6 +64,11 @@ namespace GPOM.Tests
             Assert.False(dbw.write_cache(0, cache, Logs(cache)));
             Assert.Single(Device("SELECT * FROM geocaches"));
             Assert.Equal(2, Device("SELECT * FROM geocachelogs").Count);
+
+            // A device that has never held a point has no sequence row for points yet.
+            Device("DELETE FROM geocaches; DELETE FROM geocachelogs; DELETE FROM points; DELETE FROM sqlite_sequence WHERE name = 'points'");
+            Assert.True(dbw.write_cache(0, cache, Logs(cache)));
+            Assert.Equal("1", Assert.Single(Device("SELECT pointid FROM geocaches"))[0]);
             dbw.end();
         }
 

@@ -75,6 +75,11 @@ namespace GPOM.Tests
         private static void Import(FileImport f)
         {
             Find<Button>(f, "buttonImport").PerformClick();
+            Wait(f);
+        }
+
+        private static void Wait(FileImport f)
+        {
             Button close = Find<Button>(f, "buttonClose");
             DateTime until = DateTime.Now.AddSeconds(30);
             while (!close.Enabled && DateTime.Now < until)
@@ -166,6 +171,17 @@ namespace GPOM.Tests
             Find<Button>(f, "buttonClose").PerformClick();
             Assert.False(f.Visible);
             Assert.ThrowsAny<Exception>(() => dbw.getFromLocalDB("SELECT * FROM tracks"));
+
+            // The window's own close box is refused while an import runs.
+            FreshLocalDb();
+            f = Open(Sample);
+            Find<Button>(f, "buttonImport").PerformClick();
+            f.Close();
+            Assert.True(f.Visible);
+            Wait(f);
+            Assert.Equal(2, Rows("SELECT * FROM geocaches").Count);
+            f.Close();
+            Assert.False(f.Visible);
         }
 
         [Fact]

@@ -19,6 +19,7 @@ namespace GPOM.Tests
         {
             Assert.Equal("52.5 13.25", h.Coord_dmm_to_ddd("N 52° 30.000' E 13° 15.000'"));
             Assert.Equal("-33.86666667 -151.2", h.Coord_dmm_to_ddd("S 33° 52.000' W 151° 12.000'"));
+            Assert.Equal("52.00005 13.25", h.Coord_dmm_to_ddd("N 52° 0.003' E 13° 15.000'"));
             Assert.Equal("E", h.Coord_dmm_to_ddd("52.5 13.25"));
 
             Assert.Equal("N 52° 30'", h.Coord_ddd_to_dmm("52.5", 0));

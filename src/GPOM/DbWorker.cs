@@ -67,7 +67,7 @@ namespace GPOM
         {
             if (this.device_cache_list == 0)
             {
-                this.device_cache_list = Convert.ToInt32(this.writeToDEviceDB("INSERT INTO lists (pid, typ, name, desc, email, keywords, time, flags) VALUES (0,101,\"GPOM Geocaches\",\"Mit GPOM importierte Geocaches\",\"info@cache-tools.example\",\"cache, geocache, GPOM\",\"2015-01-01T00:000:00Z\",0)"));
+                this.device_cache_list = Convert.ToInt32(this.writeToDEviceDB("INSERT INTO lists (pid, typ, name, desc, email, keywords, time, flags) VALUES (0,101,\"GPOM Geocaches\",\"Mit GPOM importierte Geocaches\",\"info@cache-tools.example\",\"cache, geocache, GPOM\",\"2015-01-01T00:00:00Z\",0)"));
             }
 
             // A cache counts as existing when both its name and owner name match. Embedded double
@@ -86,8 +86,9 @@ namespace GPOM
             }
 
             // Predicts the ids the inserts below will receive from the AUTOINCREMENT counters.
-            // This needs sqlite_sequence rows for both lists and points.
-            List<object[]> sequence_data = this.getFromDeviceDB("SELECT seq, (SELECT seq FROM sqlite_sequence WHERE name = \"points\") AS seq2 FROM sqlite_sequence WHERE name = \"lists\"");
+            // This needs a sqlite_sequence row for lists. Points without one have never held a row,
+            // so their counter counts as 0.
+            List<object[]> sequence_data = this.getFromDeviceDB("SELECT seq, IFNULL((SELECT seq FROM sqlite_sequence WHERE name = \"points\"), 0) AS seq2 FROM sqlite_sequence WHERE name = \"lists\"");
             // Next list id, used as the point's listid. For example, a lists seq of 41 gives 42.
             Int32 pointid = Convert.ToInt32(sequence_data[0][0].ToString()) + 1;
             // Next point id, used as pointid in geocaches and geocachelogs.

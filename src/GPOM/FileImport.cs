@@ -27,13 +27,14 @@ namespace GPOM
 			public FileImport()
 				{
 				InitializeComponent();
-				// The worker is ended when the form closes. ButtonImportClick disables the Close
-				// button so this cannot happen through it during an import.
+				// The worker is ended when the form closes. While an import runs, closing is
+				// refused, and ButtonImportClick disables the Close button.
 				this.Closing += new System.ComponentModel.CancelEventHandler(FileImport_Closing);
 				}
 			
-		private void FileImport_Closing(object s,EventArgs e)
+		private void FileImport_Closing(object s,CancelEventArgs e)
 			{
+			if(running == 1){e.Cancel = true; return;}
 			dbw.end();
 			}
 			
@@ -261,7 +262,7 @@ namespace GPOM
 					}
 				}
 			//Write Cachecontainers END
-			this.Invoke( new MethodInvoker( delegate { running = 1; groupBox1.Enabled = true; buttonImport.Enabled = true; buttonClose.Enabled = true; buttonChoose.Enabled = true; }));
+			this.Invoke( new MethodInvoker( delegate { running = 0; groupBox1.Enabled = true; buttonImport.Enabled = true; buttonClose.Enabled = true; buttonChoose.Enabled = true; }));
 			}
 
 		/// <summary>
@@ -312,10 +313,14 @@ namespace GPOM
 					textBoxFile.Text = import_file_path;
 					source = File.ReadAllText(import_file_path);
 					// The file is analysed only if it contains a closing tag. Otherwise the counts
-					// and the Import button keep their previous state.
+					// keep their previous state and the Import button is disabled.
 					if(source.Contains("</"))
 						{
 						analyze_file();
+						}
+					else
+						{
+						buttonImport.Enabled = false;
 						}
 					}
 				}

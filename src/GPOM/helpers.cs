@@ -126,14 +126,14 @@ namespace GPOM
                 string[] lon_part = parts[1].Trim().Split(new char[] { ' ' });
 
                 string lat;
-                lat = (ToDouble(lat_part[1].Replace("°", ""))).ToString() + "." + Math.Round((ToDouble(lat_part[2]) / 60), 8).ToString().Replace(",", ".");
+                lat = (ToDouble(lat_part[1].Replace("°", ""))).ToString() + "." + Math.Round((ToDouble(lat_part[2]) / 60), 8).ToString("0.########").Replace(",", ".");
                 if (lat_part[0].ToUpper() == "S")
                 {
                     lat = "-" + lat;
                 }
 
                 string lon;
-                lon = (ToDouble(lon_part[1].Replace("°", ""))).ToString() + "." + Math.Round((ToDouble(lon_part[2]) / 60), 8).ToString().Replace(",", ".");
+                lon = (ToDouble(lon_part[1].Replace("°", ""))).ToString() + "." + Math.Round((ToDouble(lon_part[2]) / 60), 8).ToString("0.########").Replace(",", ".");
                 if (lon_part[0].ToUpper() == "W")
                 {
                     lon = "-" + lon;
@@ -246,15 +246,15 @@ namespace GPOM
 
         public double GetDistanceBetweenTwoPoints(double latitude1, double longitude1, double latitude2, double longitude2)
         {
-            // Identical points return 0 at once, because rounding can push the cosine sum just
-            // above 1, and Acos then yields NaN.
+            // Rounding can push the cosine sum just above 1, where Acos yields NaN, so the sum is
+            // capped at 1.
             if ((latitude1 == latitude2) && (longitude1 == longitude2))
             {
                 return (double)0;
             }
             double deltaLongitude = longitude1 - longitude2;
             double distance = Math.Sin(ConvertDecimalDegreesToRadians(latitude1)) * Math.Sin(ConvertDecimalDegreesToRadians(latitude2)) + Math.Cos(ConvertDecimalDegreesToRadians(latitude1)) * Math.Cos(ConvertDecimalDegreesToRadians(latitude2)) * Math.Cos(ConvertDecimalDegreesToRadians(deltaLongitude));
-            distance = Math.Acos(distance);
+            distance = Math.Acos(Math.Min(distance, 1));
             distance = ConvertRadiansToDecimalDegrees(distance);
             // The arc in degrees times 60 gives nautical miles, times 1.1515 gives statute miles,
             // and the next line gives kilometres. One degree of arc is 60 × 1.1515 × 1.609344 ≈
@@ -284,9 +284,12 @@ namespace GPOM
             Graphics G = Graphics.FromImage(Bmp);
             // An 11-pixel arrow points left from mid-height, and the text box starts after it.
             PointF[] TriPoints = { new PointF(0F, Height / 2), new PointF(11, 0F), new PointF(11, Height) };
-            G.FillPolygon(new SolidBrush(BackColor), TriPoints);
+            G.FillPolygon(BackBrush, TriPoints);
             G.FillRectangle(BackBrush, 11, 0, Width, Height);
             G.DrawString(Text, Schrift, TextBrush, startPoint);
+            G.Dispose();
+            TextBrush.Dispose();
+            BackBrush.Dispose();
             return Bmp;
         }
 
