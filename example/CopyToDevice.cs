@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SQLite;
+using System.Linq;
 using GPOM;
 
 /// <summary>
@@ -19,32 +19,13 @@ internal static class CopyToDevice
         }
 
         DbWorker dbw = new DbWorker(device[2]);
+        // A log's column 1 holds the id of its cache.
+        List<object[]> logs = dbw.getFromLocalDB("SELECT * FROM geocachelogs");
         foreach (object[] cache in dbw.getFromLocalDB("SELECT * FROM geocaches"))
         {
-            bool written = dbw.write_cache(0, cache, Logs(cache[0]));
+            bool written = dbw.write_cache(0, cache, logs.Where(log => log[1].Equals(cache[0])).ToList());
             Console.WriteLine((written ? "written: " : "skipped: ") + cache[20]);
         }
         dbw.end();
-    }
-
-    private static List<object[]> Logs(object cacheid)
-    {
-        List<object[]> logs = new List<object[]>();
-        using (SQLiteConnection connection = new SQLiteConnection("Data Source=gpom.db"))
-        {
-            connection.Open();
-            SQLiteCommand command = new SQLiteCommand("SELECT * FROM geocachelogs WHERE cacheid = @cacheid", connection);
-            command.Parameters.AddWithValue("@cacheid", cacheid);
-            using (SQLiteDataReader reader = command.ExecuteReader())
-            {
-                while (reader.Read())
-                {
-                    object[] log = new object[reader.FieldCount];
-                    reader.GetValues(log);
-                    logs.Add(log);
-                }
-            }
-        }
-        return logs;
     }
 }

@@ -246,14 +246,14 @@ namespace GPOM
 
         public double GetDistanceBetweenTwoPoints(double latitude1, double longitude1, double latitude2, double longitude2)
         {
-            // Rounding can push the cosine sum just above 1, where Acos yields NaN, so the sum is
-            // capped at 1.
             if ((latitude1 == latitude2) && (longitude1 == longitude2))
             {
                 return (double)0;
             }
             double deltaLongitude = longitude1 - longitude2;
             double distance = Math.Sin(ConvertDecimalDegreesToRadians(latitude1)) * Math.Sin(ConvertDecimalDegreesToRadians(latitude2)) + Math.Cos(ConvertDecimalDegreesToRadians(latitude1)) * Math.Cos(ConvertDecimalDegreesToRadians(latitude2)) * Math.Cos(ConvertDecimalDegreesToRadians(deltaLongitude));
+            // Rounding can push the cosine sum just above 1, where Acos yields NaN, so the sum is
+            // capped at 1.
             distance = Math.Acos(Math.Min(distance, 1));
             distance = ConvertRadiansToDecimalDegrees(distance);
             // The arc in degrees times 60 gives nautical miles, times 1.1515 gives statute miles,
