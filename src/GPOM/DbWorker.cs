@@ -11,7 +11,7 @@ namespace GPOM
     public class DbWorker
     {
         private SQLiteConnection connection;
-        private SQLiteConnection conncetion_device;
+        private SQLiteConnection connection_device;
         public string dataSource = "gpom.db";
         helpers h = new helpers();
         int device_cache_list;
@@ -29,16 +29,16 @@ namespace GPOM
 
             if (device_dataSource != "")
             {
-                this.conncetion_device = new SQLiteConnection();
-                this.conncetion_device.ConnectionString = "Data Source=" + device_dataSource;
-                this.conncetion_device.Open();
+                this.connection_device = new SQLiteConnection();
+                this.connection_device.ConnectionString = "Data Source=" + device_dataSource;
+                this.connection_device.Open();
 
                 // Reuses an existing "GPOM Geocaches" list. If none exists, device_cache_list
                 // stays 0 and write_cache creates the list on its first call.
-                List<object[]> _ = this.getFromDeviceDB("SELECT id FROM lists WHERE name = \"GPOM Geocaches\"");
-                if (_.Count > 0)
+                List<object[]> lists = this.getFromDeviceDB("SELECT id FROM lists WHERE name = \"GPOM Geocaches\"");
+                if (lists.Count > 0)
                 {
-                    this.device_cache_list = Convert.ToInt32(_[0][0].ToString());
+                    this.device_cache_list = Convert.ToInt32(lists[0][0].ToString());
                 }
             }
         }
@@ -52,8 +52,8 @@ namespace GPOM
                 connection.Close();
                 connection.Dispose();
 
-                this.conncetion_device.Close();
-                this.conncetion_device.Dispose();
+                this.connection_device.Close();
+                this.connection_device.Dispose();
             }
             catch (Exception)
             { }
@@ -67,7 +67,7 @@ namespace GPOM
         {
             if (this.device_cache_list == 0)
             {
-                this.device_cache_list = Convert.ToInt32(this.writeToDEviceDB("INSERT INTO lists (pid, typ, name, desc, email, keywords, time, flags) VALUES (0,101,\"GPOM Geocaches\",\"Mit GPOM importierte Geocaches\",\"info@cache-tools.example\",\"cache, geocache, GPOM\",\"2015-01-01T00:00:00Z\",0)"));
+                this.device_cache_list = Convert.ToInt32(this.writeToDeviceDB("INSERT INTO lists (pid, typ, name, desc, email, keywords, time, flags) VALUES (0,101,\"GPOM Geocaches\",\"Mit GPOM importierte Geocaches\",\"info@cache-tools.example\",\"cache, geocache, GPOM\",\"2015-01-01T00:00:00Z\",0)"));
             }
 
             // A cache counts as existing when both its name and owner name match. Embedded double
@@ -82,7 +82,7 @@ namespace GPOM
             // each cache gets a separate list.
             if (mode == 1 && cache_exists.Count > 0)
             {
-                this.writeToDEviceDB("DELETE FROM geocaches WHERE pointid = " + cache_exists[0][0].ToString() + "; DELETE FROM geocachelogs WHERE pointid = " + cache_exists[0][0].ToString() + "; DELETE FROM geocacheformula WHERE pointid = " + cache_exists[0][0].ToString() + "; DELETE FROM lists WHERE id = " + cache_exists[0][1].ToString() + "; DELETE FROM points WHERE id = " + cache_exists[0][0].ToString() + ";");
+                this.writeToDeviceDB("DELETE FROM geocaches WHERE pointid = " + cache_exists[0][0].ToString() + "; DELETE FROM geocachelogs WHERE pointid = " + cache_exists[0][0].ToString() + "; DELETE FROM geocacheformula WHERE pointid = " + cache_exists[0][0].ToString() + "; DELETE FROM lists WHERE id = " + cache_exists[0][1].ToString() + "; DELETE FROM points WHERE id = " + cache_exists[0][0].ToString() + ";");
             }
 
             // Predicts the ids the inserts below will receive from the AUTOINCREMENT counters.
@@ -90,31 +90,31 @@ namespace GPOM
             // so their counter counts as 0.
             List<object[]> sequence_data = this.getFromDeviceDB("SELECT seq, IFNULL((SELECT seq FROM sqlite_sequence WHERE name = \"points\"), 0) AS seq2 FROM sqlite_sequence WHERE name = \"lists\"");
             // Next list id, used as the point's listid. For example, a lists seq of 41 gives 42.
-            Int32 pointid = Convert.ToInt32(sequence_data[0][0].ToString()) + 1;
+            Int32 listid = Convert.ToInt32(sequence_data[0][0].ToString()) + 1;
             // Next point id, used as pointid in geocaches and geocachelogs.
-            Int32 cacheid = Convert.ToInt32(sequence_data[0][1].ToString()) + 1;
+            Int32 pointid = Convert.ToInt32(sequence_data[0][1].ToString()) + 1;
 
             // Each cache gets its own list, nested under the GPOM list through pid.
             String d = "INSERT INTO lists (pid, typ, name, desc, sym, flags) VALUES (" + this.device_cache_list + ",140,\"" + cache[20].ToString().Replace("\"", "\"\"") + "\",\"\",\"\",0); ";
             // Coordinates are formatted with the current culture, so a decimal comma becomes a
             // dot. Times like "2014-05-03 12:00:00" become "2014-05-03T12:00:00Z".
-            d += "INSERT INTO points (listid, typ, lat, lon, ele, name, time, desc, sym, url, urlname, type, status, trkseg, ord, hr, cad, ext) VALUES (" + pointid + ",40," + this.h.ToDouble(cache[18].ToString()).ToString().Replace(",", ".") + "," + this.h.ToDouble(cache[19].ToString()).ToString().Replace(",", ".") + ",-99999,\"" + cache[20].ToString().Replace("\"", "\"\"") + "\",\"" + cache[21].ToString().Replace(" ", "T").Replace("\"", "\"\"") + "Z\",\"\",\"" + cache[24].ToString().Replace("\"", "\"\"") + "\",\"" + cache[23].ToString().Replace("\"", "\"\"") + "\",\"" + cache[25].ToString().Replace("\"", "\"\"") + "\",\"" + cache[6].ToString().Replace("\"", "\"\"") + "\",0,0,0,0,0,0); ";
-            d += "INSERT INTO geocaches (pointid, cacheid, name, placedby, ownerid, ownername, type, container, difficulty, terrain, description, hints, found, oc_awe, oc_diff, oc_size, oc_terr) VALUES (" + cacheid + "," + Convert.ToInt32(cache[1].ToString()) + ",\"" + cache[2].ToString().Replace("\"", "\"\"") + "\",\"" + cache[3].ToString().Replace("\"", "\"\"") + "\"," + Convert.ToInt32(cache[4].ToString()) + ",\"" + cache[5].ToString().Replace("\"", "\"\"") + "\",\"" + cache[6].ToString().Replace("\"", "\"\"") + "\",\"" + cache[7].ToString().Replace("\"", "\"\"") + "\",\"" + cache[8].ToString().Replace("\"", "\"\"") + "\",\"" + cache[9].ToString().Replace("\"", "\"\"") + "\",\"" + cache[10].ToString().Replace("\"", "\"\"") + "\",\"" + cache[11].ToString().Replace("\"", "\"\"") + "\",0,-1,-1,-1,-1); ";
+            d += "INSERT INTO points (listid, typ, lat, lon, ele, name, time, desc, sym, url, urlname, type, status, trkseg, ord, hr, cad, ext) VALUES (" + listid + ",40," + this.h.ToDouble(cache[18].ToString()).ToString().Replace(",", ".") + "," + this.h.ToDouble(cache[19].ToString()).ToString().Replace(",", ".") + ",-99999,\"" + cache[20].ToString().Replace("\"", "\"\"") + "\",\"" + cache[21].ToString().Replace(" ", "T").Replace("\"", "\"\"") + "Z\",\"\",\"" + cache[24].ToString().Replace("\"", "\"\"") + "\",\"" + cache[23].ToString().Replace("\"", "\"\"") + "\",\"" + cache[25].ToString().Replace("\"", "\"\"") + "\",\"" + cache[6].ToString().Replace("\"", "\"\"") + "\",0,0,0,0,0,0); ";
+            d += "INSERT INTO geocaches (pointid, cacheid, name, placedby, ownerid, ownername, type, container, difficulty, terrain, description, hints, found, oc_awe, oc_diff, oc_size, oc_terr) VALUES (" + pointid + "," + Convert.ToInt32(cache[1].ToString()) + ",\"" + cache[2].ToString().Replace("\"", "\"\"") + "\",\"" + cache[3].ToString().Replace("\"", "\"\"") + "\"," + Convert.ToInt32(cache[4].ToString()) + ",\"" + cache[5].ToString().Replace("\"", "\"\"") + "\",\"" + cache[6].ToString().Replace("\"", "\"\"") + "\",\"" + cache[7].ToString().Replace("\"", "\"\"") + "\",\"" + cache[8].ToString().Replace("\"", "\"\"") + "\",\"" + cache[9].ToString().Replace("\"", "\"\"") + "\",\"" + cache[10].ToString().Replace("\"", "\"\"") + "\",\"" + cache[11].ToString().Replace("\"", "\"\"") + "\",0,-1,-1,-1,-1); ";
             // All statements go out in one command, so the predicted ids must still be unused when
             // it runs.
             foreach (object[] log in logs)
             {
-                d += "INSERT INTO geocachelogs (pointid, cacheid, logid, time, type, finderid, findername, findertext) VALUES (" + cacheid + "," + Convert.ToInt32(cache[1].ToString()) + "," + Convert.ToInt64(log[2].ToString()) + ",\"" + log[3].ToString().Replace(" ", "T").Replace("\"", "\"\"") + "Z\",\"" + log[4].ToString().Replace("\"", "\"\"") + "\"," + Convert.ToInt64(log[5].ToString()) + ",\"" + log[6].ToString().Replace("\"", "\"\"") + "\",\"" + log[7].ToString().Replace("\"", "\"\"") + "\"); ";
+                d += "INSERT INTO geocachelogs (pointid, cacheid, logid, time, type, finderid, findername, findertext) VALUES (" + pointid + "," + Convert.ToInt32(cache[1].ToString()) + "," + Convert.ToInt64(log[2].ToString()) + ",\"" + log[3].ToString().Replace(" ", "T").Replace("\"", "\"\"") + "Z\",\"" + log[4].ToString().Replace("\"", "\"\"") + "\"," + Convert.ToInt64(log[5].ToString()) + ",\"" + log[6].ToString().Replace("\"", "\"\"") + "\",\"" + log[7].ToString().Replace("\"", "\"\"") + "\"); ";
             }
 
-            this.writeToDEviceDB(d);
+            this.writeToDeviceDB(d);
 
             return true;
         }
         public List<object[]> getFromDeviceDB(string Query)
         {
-            List<object[]> _ = new List<object[]>();
-            SQLiteCommand _command = new SQLiteCommand(this.conncetion_device);
+            List<object[]> rows = new List<object[]>();
+            SQLiteCommand _command = new SQLiteCommand(this.connection_device);
             _command.CommandText = Query;
             SQLiteDataReader _reader = _command.ExecuteReader();
             while (_reader.Read())
@@ -125,31 +125,31 @@ namespace GPOM
                     _data[i] = _reader.GetValue(i).ToString();
                 }
 
-                _.Add(_data);
+                rows.Add(_data);
             }
 
             _reader.Close();
             _reader.Dispose();
             _command.Dispose();
-            return _;
+            return rows;
         }
 
-        public string writeToDEviceDB(string Query)
+        public string writeToDeviceDB(string Query)
         {
-            string _ = "";
-            SQLiteCommand _command = new SQLiteCommand(this.conncetion_device);
+            string lastInsertedId = "";
+            SQLiteCommand _command = new SQLiteCommand(this.connection_device);
             _command.CommandText = Query;
             // The reader is still open when last_insert_rowid is queried. The returned value is
             // the rowid of the last insert on this connection.
             SQLiteDataReader _reader = _command.ExecuteReader();
-            SQLiteCommand _command2 = new SQLiteCommand(this.conncetion_device);
+            SQLiteCommand _command2 = new SQLiteCommand(this.connection_device);
             _command2.CommandText = "SELECT last_insert_rowid()";
             SQLiteDataReader _reader2 = _command2.ExecuteReader();
             while (_reader2.Read())
             {
                 for (int i = 0; i < _reader2.FieldCount; i++)
                 {
-                    _ = _reader2.GetValue(i).ToString();
+                    lastInsertedId = _reader2.GetValue(i).ToString();
                 }
             }
             _reader2.Close();
@@ -159,12 +159,12 @@ namespace GPOM
             _command.Dispose();
             _command2.Dispose();
 
-            return _;
+            return lastInsertedId;
         }
 
         public List<object[]> getFromLocalDB(string Query)
         {
-            List<object[]> _ = new List<object[]>();
+            List<object[]> rows = new List<object[]>();
             SQLiteCommand _command = new SQLiteCommand(this.connection);
             _command.CommandText = Query;
             SQLiteDataReader _reader = _command.ExecuteReader();
@@ -176,18 +176,18 @@ namespace GPOM
                     _data[i] = _reader.GetValue(i).ToString();
                 }
 
-                _.Add(_data);
+                rows.Add(_data);
             }
 
             _reader.Close();
             _reader.Dispose();
             _command.Dispose();
-            return _;
+            return rows;
         }
 
         public string writeToLocalDB(string Query)
         {
-            string _ = "";
+            string lastInsertedId = "";
             SQLiteCommand _command = new SQLiteCommand(this.connection);
             _command.CommandText = Query;
             SQLiteDataReader _reader = _command.ExecuteReader();
@@ -198,7 +198,7 @@ namespace GPOM
             {
                 for (int i = 0; i < _reader2.FieldCount; i++)
                 {
-                    _ = _reader2.GetValue(i).ToString();
+                    lastInsertedId = _reader2.GetValue(i).ToString();
                 }
             }
             _reader2.Close();
@@ -208,7 +208,7 @@ namespace GPOM
             _command.Dispose();
             _command2.Dispose();
 
-            return _;
+            return lastInsertedId;
         }
     }
 }
