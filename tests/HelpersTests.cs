@@ -43,7 +43,7 @@ namespace GPOM.Tests
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
             try
             {
-                string date = h.timestamToDate(1262309400);
+                string date = h.timestampToDate(1262309400);
                 Assert.Equal("01/01/2010, 01:30", date);
                 Assert.Equal(1262309400, h.TimestampFromDateTime(DateTime.ParseExact(date, "MM/dd/yyyy, HH:mm", CultureInfo.InvariantCulture)));
             }

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows.Forms;
-using System.Data;
 using System.Data.SQLite;
 using System.Configuration;
 using System.Reflection;
@@ -20,7 +18,7 @@ namespace GPOM
         {
            
         }
-        public string timestamToDate(int Timestamp)
+        public string timestampToDate(int Timestamp)
         {
             // The timestamp is read as seconds since 1970 without time-zone conversion, and the
             // output format follows the current culture.
@@ -59,13 +57,13 @@ namespace GPOM
             SQLiteDataReader reader = command.ExecuteReader();
             while (reader.Read())
             {
-                object[] tmp = new object[reader.FieldCount];
+                object[] row = new object[reader.FieldCount];
                 for (int i = 0; i < reader.FieldCount; i++)
                 {
                     // Every value is stored as its string form, so DBNull becomes "".
-                    tmp[i] = reader.GetValue(i).ToString();
+                    row[i] = reader.GetValue(i).ToString();
                 }
-                Result.Add(tmp);
+                Result.Add(row);
             }
             reader.Close();
             reader.Dispose();
@@ -95,7 +93,6 @@ namespace GPOM
             SQLiteDataReader lastRow = getLastRow.ExecuteReader();
             while (lastRow.Read())
             {
-                int count = lastRow.FieldCount;
                 for (int i = 0; i < lastRow.FieldCount; i++)
                 {
                     lastInsertedId = lastRow.GetValue(i).ToString();
@@ -248,7 +245,7 @@ namespace GPOM
         {
             if ((latitude1 == latitude2) && (longitude1 == longitude2))
             {
-                return (double)0;
+                return 0;
             }
             double deltaLongitude = longitude1 - longitude2;
             double distance = Math.Sin(ConvertDecimalDegreesToRadians(latitude1)) * Math.Sin(ConvertDecimalDegreesToRadians(latitude2)) + Math.Cos(ConvertDecimalDegreesToRadians(latitude1)) * Math.Cos(ConvertDecimalDegreesToRadians(latitude2)) * Math.Cos(ConvertDecimalDegreesToRadians(deltaLongitude));
@@ -268,7 +265,7 @@ namespace GPOM
         }
         private double ConvertRadiansToDecimalDegrees(double radian)
         {
-            return radian / 3.141592653589793 * 180;
+            return radian / Math.PI * 180;
         }
 
         public Image Text2Bitmap(string Text, Font Schrift, Color ForeColor, Color BackColor)
@@ -300,9 +297,9 @@ namespace GPOM
 
         public void TextSize(string Text, Font Schrift, out int Width, out int Height)
         {
-            Size Gra = TextRenderer.MeasureText(Text, Schrift);
-            Width = Gra.Width;
-            Height = Gra.Height;
+            Size size = TextRenderer.MeasureText(Text, Schrift);
+            Width = size.Width;
+            Height = size.Height;
         }
 
         public string urldecode(string val)
