@@ -60,8 +60,7 @@ namespace GPOM
 
 			try {
 				GPXClass gpx = new GPXClass(source);
-				List<GPXClass.wpt> wpts = gpx.WayPoints;
-				foreach (GPXClass.wpt wpt in wpts)
+				foreach (GPXClass.wpt wpt in gpx.WayPoints)
 					{
 					// A waypoint with a non-empty Groundspeak name counts as a geocache.
 					// import_data splits the same way and must keep the same rule.
@@ -75,21 +74,15 @@ namespace GPOM
 						}
 					ready = 1;
 					}
+				foreach (GPXClass.trk trk in gpx.Tracks)
 					{
-					List<GPXClass.trk> trks = gpx.Tracks;
-					foreach (GPXClass.trk trk in trks)
-						{
-						listView1.Items[0].SubItems[1].Text = (Convert.ToInt32(listView1.Items[0].SubItems[1].Text)+1).ToString();
-						ready = 1;
-						}
+					listView1.Items[0].SubItems[1].Text = (Convert.ToInt32(listView1.Items[0].SubItems[1].Text)+1).ToString();
+					ready = 1;
 					}
+				foreach (GPXClass.rte rte in gpx.Routes)
 					{
-					List<GPXClass.rte> rtes = gpx.Routes;
-					foreach (GPXClass.rte rte in rtes)
-						{
-						listView1.Items[1].SubItems[1].Text = (Convert.ToInt32(listView1.Items[1].SubItems[1].Text)+1).ToString();
-						ready = 1;
-						}
+					listView1.Items[1].SubItems[1].Text = (Convert.ToInt32(listView1.Items[1].SubItems[1].Text)+1).ToString();
+					ready = 1;
 					}
 
 				}
@@ -237,7 +230,7 @@ namespace GPOM
 							// Removes the cache and its logs in one call, so old logs do not stay
 							// attached to the old id.
 							dbw.getFromLocalDB("DELETE FROM geocaches WHERE id = " + r[0][0].ToString() + "; DELETE FROM geocachelogs WHERE cacheid = " + r[0][0].ToString());
-							writecahe(query,gc.Groundspeak_Cache.Groundspeak_Logs);
+							writecache(query,gc.Groundspeak_Cache.Groundspeak_Logs);
 							}
 						else if(radioButtonSkip.Checked)
 							{
@@ -248,7 +241,7 @@ namespace GPOM
 							if(dialogResult == DialogResult.Yes)
 								{
 								dbw.getFromLocalDB("DELETE FROM geocaches WHERE id = " + r[0][0].ToString() + "; DELETE FROM geocachelogs WHERE cacheid = " + r[0][0].ToString());
-								writecahe(query,gc.Groundspeak_Cache.Groundspeak_Logs);
+								writecache(query,gc.Groundspeak_Cache.Groundspeak_Logs);
 								}
 							}
 
@@ -256,7 +249,7 @@ namespace GPOM
 						}
 					else
 						{
-						writecahe(query,gc.Groundspeak_Cache.Groundspeak_Logs);
+						writecache(query,gc.Groundspeak_Cache.Groundspeak_Logs);
 						}
 					this.Invoke( new MethodInvoker( delegate { progressBar1.Value = progressBar1.Value+1; }));
 					}
@@ -269,7 +262,7 @@ namespace GPOM
 		/// The string returned for the cache insert is used unquoted as cacheid for every log. All
 		/// log inserts are sent in one batch, and an empty string is sent when there are no logs.
 		/// </summary>
-		private void writecahe(string query, List<GPXClass.cachelog> logs)
+		private void writecache(string query, List<GPXClass.cachelog> logs)
 			{
 			string id = dbw.writeToLocalDB(query);
 			string logquery = "";

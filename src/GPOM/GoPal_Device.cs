@@ -19,24 +19,24 @@ namespace GPOM
         /// </summary>
         public void ClearLists(string path)
         {
-            List<Object[]> read = getFromDeviceDB("SELECT id, pid FROM lists WHERE typ = 101", path);
-            foreach (Object[] item in read)
+            List<Object[]> lists = getFromDeviceDB("SELECT id, pid FROM lists WHERE typ = 101", path);
+            foreach (Object[] item in lists)
             {
 
-                List<Object[]> d2 = getFromDeviceDB("SELECT id, pid FROM lists WHERE pid = " + item[0].ToString(), path);
+                List<Object[]> children = getFromDeviceDB("SELECT id, pid FROM lists WHERE pid = " + item[0].ToString(), path);
 
-                if (d2.Count == 0)
+                if (children.Count == 0)
                 {
                     getFromDeviceDB("DELETE FROM lists WHERE id = " + item[0].ToString(), path);
                 }
                 else
                 {
-                    List<Object[]> d3 = getFromDeviceDB("SELECT id FROM points WHERE listid = " + d2[0][0].ToString(), path);
+                    List<Object[]> points = getFromDeviceDB("SELECT id FROM points WHERE listid = " + children[0][0].ToString(), path);
 
-                    if (d3.Count == 0)
+                    if (points.Count == 0)
                     {
                         getFromDeviceDB("DELETE FROM lists WHERE id = " + item[0].ToString(), path);
-                        getFromDeviceDB("DELETE FROM lists WHERE id = " + d2[0][0].ToString(), path);
+                        getFromDeviceDB("DELETE FROM lists WHERE id = " + children[0][0].ToString(), path);
                     }
                 }
             }
